@@ -7,12 +7,12 @@ public static class Constants {
     public static string SceneToLoad = string.Empty;
 	public static int ActiveLevel;
     //Bounds for the current level
-    public static float[] Speeds;
+    public static float[] Speeds = { 0.1f, 0.15f, 0.2f, 0.25f };
     /// <summary>
     /// Both arrays must be non-empty before any free-form clock is created, because each is indexed
     /// at random there.
     /// </summary>
-    public static float[] RingSpeeds;
+    public static float[] RingSpeeds = { 0.05f, 0.1f, 0.15f };
     public static Rect Bounds;
     public static bool IsGameOver = false;
 

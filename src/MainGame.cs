@@ -14,6 +14,7 @@ public class MainGame
             if(_instance == null)
             {
                 _instance = new MainGame();
+                _instance.InitializeGame_FromPlayerPrefernces();
             }
             return _instance;
         }        

@@ -120,6 +120,7 @@ public class StoreScript : MonoBehaviour {
 
     public void RestoreProduct()
     {
+        GoogleIAB.queryInventory(new string[] { AdNetworkID_Android.AD_FREE_INAPP_ID });
     }
 
     void MarkAppAdFree()

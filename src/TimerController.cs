@@ -20,7 +20,7 @@ public class TimerController : MonoBehaviour {
         }
         else
         {
-            remainingDuration -= 0.1f;
+            remainingDuration = System.Math.Round(remainingDuration - 0.1, 1);
         }
     }
 

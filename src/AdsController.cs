@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AdsController : MonoBehaviour {
+
+    public void ShowInterstitialAd() {
+        if (!MainGame.Instance.isRemovedAds)
+            HZInterstitialAd.show("default");
+    }
+}
