@@ -16,7 +16,6 @@ public class Object {
     public static void Destroy(Object obj) { Host.Destroy(obj); }
     public static GameObject Instantiate(GameObject original) { return Host.Instantiate(original); }
     public static T[] FindObjectsOfType<T>() where T : Component { return Host.Components<T>().ToArray(); }
-    public override string ToString() { return name; }
 }
 
 public sealed class GameObject : Object {
@@ -51,7 +50,6 @@ public sealed class GameObject : Object {
 public class Component : Object {
     public GameObject gameObject;
     public Transform transform { get { return gameObject.transform; } }
-    public string tag { get { return gameObject.tag; } }
     public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
     internal Component Copy() { return (Component)MemberwiseClone(); }
 }
