@@ -36,12 +36,7 @@ public class HomeTests : SceneTest {
         Assert.True(Logged(" *** purchaseFailedEvent  not paid: unlock_all"));
         Assert.True(AdFree().interactable);
         Assert.False(MainGame.Instance.isRemovedAds);
-        GoogleIAB.SetPaidForTesting(AdNetworkID_Android.AD_FREE_INAPP_ID, true);
-        try {
-            Click("btnAdFree");
-        } finally {
-            GoogleIAB.SetPaidForTesting(AdNetworkID_Android.AD_FREE_INAPP_ID, false);
-        }
+        ClickWhilePaid("btnAdFree");
         AssertAdsRemoved();
     }
 
@@ -51,13 +46,18 @@ public class HomeTests : SceneTest {
         Click("btnRestore");
         Assert.True(AdFree().interactable);
         Assert.False(MainGame.Instance.isRemovedAds);
+        ClickWhilePaid("btnRestore");
+        AssertAdsRemoved();
+    }
+
+    // Clicks while the billing stand-in holds the ad-free product as paid
+    private static void ClickWhilePaid(string button) {
         GoogleIAB.SetPaidForTesting(AdNetworkID_Android.AD_FREE_INAPP_ID, true);
         try {
-            Click("btnRestore");
+            Click(button);
         } finally {
             GoogleIAB.SetPaidForTesting(AdNetworkID_Android.AD_FREE_INAPP_ID, false);
         }
-        AssertAdsRemoved();
     }
 
     private static void AssertAdsRemoved() {
