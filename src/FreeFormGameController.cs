@@ -186,7 +186,7 @@ public class FreeFormGameController : MonoBehaviour {
 
     /// <summary>
     /// Each existing box is padded by 0.1. A box at (2, 3) with scale 1 tests as x 1.9 to 3.1 and y
-    /// 3.1 to 4.3. Touching edges are not an overlap.
+    /// 2.9 to 4.1. Touching edges are not an overlap.
     /// </summary>
     private bool ValidateBoxNewPosition(Vector3 pos, float scale)
     {
@@ -196,7 +196,7 @@ public class FreeFormGameController : MonoBehaviour {
         Rect newRect = new Rect(pos.x, pos.y, scale, scale);
         foreach (var obj in _boxesList)
         { 
-            Rect rect = new Rect(obj.transform.position.x- 0.1f, obj.transform.position.y + 0.1f, obj.transform.localScale.x + 0.2f, obj.transform.localScale.y + 0.2f);
+            Rect rect = new Rect(obj.transform.position.x- 0.1f, obj.transform.position.y - 0.1f, obj.transform.localScale.x + 0.2f, obj.transform.localScale.y + 0.2f);
             if (rect.Overlaps(newRect))
             {
                 return false;

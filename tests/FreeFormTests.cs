@@ -27,7 +27,7 @@ public class FreeFormTests : SceneTest {
             // ValidateBoxNewPosition's rule, each clock against those placed before it
             for (int j = 0; j < i; j++) {
                 Transform t = clocks[j].transform;
-                Rect padded = new Rect(t.position.x - 0.1f, t.position.y + 0.1f, t.localScale.x + 0.2f, t.localScale.y + 0.2f);
+                Rect padded = new Rect(t.position.x - 0.1f, t.position.y - 0.1f, t.localScale.x + 0.2f, t.localScale.y + 0.2f);
                 Assert.False(padded.Overlaps(new Rect(p.x, p.y, clocks[i].transform.localScale.x, clocks[i].transform.localScale.x)));
             }
         }

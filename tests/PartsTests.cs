@@ -24,6 +24,9 @@ public class PartsTests : SceneTest {
         timer.StartTimer(1.0);
         Host.Run(0.25f);
         Assert.Equal("0.8", timer.TimerText.text);
+        timer.StartTimer(1.0); // again while running: one countdown, not two
+        Host.Run(0.25f);
+        Assert.Equal("0.8", timer.TimerText.text);
         Host.Run(1f);
         Assert.Equal("0.0", timer.TimerText.text);
         timer.StartTimer(1.0);
