@@ -28,7 +28,7 @@ public class TimerController : MonoBehaviour {
     public void StartTimer(double duration)
     {
         remainingDuration = duration;
-        CancelInvoke("UpdateTimer"); // A running countdown is replaced, not stacked
+        StopTimer(); // A running countdown is replaced, not stacked
         InvokeRepeating("UpdateTimer", 0f, 0.1f); // Update the timer every 0.1 seconds
     }
     public void StopTimer()
