@@ -8,6 +8,9 @@ public static class Scenes {
 
     public static readonly string[] Names = { "free_form", "main", "home" };
 
+    // In FreeFormGameController's documented order: green, blue, orange, purple, red
+    static readonly string[] Colours = { "green", "blue", "orange", "purple", "red" };
+
     // Clears the scene and builds the named one; false for an unknown name
     public static bool Load(string name) {
         Host.Clear();
@@ -29,9 +32,8 @@ public static class Scenes {
 
     static Material Material(string name) { return new Material { name = name }; }
 
-    // In FreeFormGameController's documented order: green, blue, orange, purple, red
     static Material[] BoxMaterials() {
-        return new[] { "green", "blue", "orange", "purple", "red" }.Select(c => Material("box_" + c)).ToArray();
+        return Colours.Select(c => Material("box_" + c)).ToArray();
     }
 
     // A box with ClockController; its needle turns with NeedleEdge at the tip, its ring turns around it
@@ -54,7 +56,7 @@ public static class Scenes {
         clock.ActiveNeedleSprite = new Sprite { name = "needle_active" };
         clock.InactiveNeedleSprite = new Sprite { name = "needle_inactive" };
         Host.AddAsset("clock_box", box);
-        foreach (string colour in new[] { "green", "blue", "orange", "purple", "red" })
+        foreach (string colour in Colours)
             Host.AddAsset("Materials/Rings/ring_" + colour, Material("ring_" + colour));
     }
 
