@@ -190,9 +190,6 @@ public class FreeFormGameController : MonoBehaviour {
     /// </summary>
     private bool ValidateBoxNewPosition(Vector3 pos, float scale)
     {
-        Vector2 leftTop = pos;
-        Vector2 rightBottom = new Vector2(pos.x + scale, pos.y - scale);
-
         Rect newRect = new Rect(pos.x, pos.y, scale, scale);
         foreach (var obj in _boxesList)
         { 
