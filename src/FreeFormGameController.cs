@@ -227,7 +227,7 @@ public class FreeFormGameController : MonoBehaviour {
 
         int totalBoxes = 9;
 
-        int smallBoxes = Random.Range(0, 9);
+        int smallBoxes = Random.Range(0, totalBoxes);
         int largeBoxes = totalBoxes - smallBoxes;
 
         for (int i = 0; i < largeBoxes; i++)
